@@ -1,0 +1,198 @@
+using System;
+using System.Text;
+using Microsoft.VisualBasic;
+using Microsoft.VisualBasic.CompilerServices;
+
+namespace GSC_Error_Checker
+{
+    [StandardModule()]
+    sealed class Module1
+    {
+        public static int inc = 0;
+        public static long CharCount(string OrigString, string Chars, bool CaseSensitive = false)
+        {
+            object CaseSensitive2;
+            long CharCount = default, Found = default;
+            // An empty input string returns 0 without searching.
+            if (Operators.CompareString(OrigString, "", false) == 0)
+            {
+            }
+            else
+            {
+                string StrSearch;
+                long I;
+                // If Chars is longer than OrigString, EndPos is below 1, the loop never runs, and
+                // the count is 0.
+                long EndPos = checked(Strings.Len(OrigString) - Strings.Len(Chars) + 1);
+                // Binary compares case-sensitively and Text does not. This makes no difference for
+                // bracket characters.
+                CaseSensitive2 = Interaction.IIf(CaseSensitive, CompareMethod.Binary, CompareMethod.Text);
+                long loopTo = EndPos;
+                for (I = 1L; I <= loopTo; I = checked(I + 1L))
+                {
+                    StrSearch = Strings.Mid(OrigString, checked((int)I), Strings.Len(Chars));
+                    var obj1 = Strings.StrComp(StrSearch, Chars, (Microsoft.VisualBasic.CompareMethod)Conversions.ToByte(CaseSensitive2));
+                    if (obj1 == 0)
+                    {
+                        Found = checked(Found + 1L);
+                    }
+                }
+
+                CharCount = Found;
+            }
+
+            return CharCount;
+        }
+        public static void FindError(string script)
+        {
+            int rawlines = 1;
+            int BracketClose = 0;
+            int BracketOpen = 0;
+            int Closebrackets = 0;
+            int Bracketsclose = 0;
+            int Bracketopen = 0;
+            int Equalmissingpipe = -1;
+            int Equalmissingpipe1 = -1;
+            // Splitting on CR alone leaves the LF of a CRLF file at the start of the next line,
+            // and a file with only LF line ends becomes a single line.
+            string[] rawLine = script.Split(new[] { (char)13 });
+            string[] includes = new string[451];
+            string[] includes2 = new string[26];
+            string mathequal = "";
+            int cout = 0;
+            int cout2 = 0;
+
+            foreach (
+                var LinE in rawLine)
+            {
+                string aNewLine = LinE;
+                int getvar;
+                int codespace = LinE.Length;
+                // Only "//" comments are cut, at their first occurrence even inside a string.
+                // Block comments are still counted.
+                if (LinE.LastIndexOf("//") != -1)
+                    codespace = LinE.IndexOf("//");
+                if (LinE.LastIndexOf("if") != -1)
+                {
+                    getvar = LinE.IndexOf("if");
+                    string getvariable = LinE.Substring(getvar);
+                    int close = getvariable.LastIndexOf(")");
+                    try
+                    {
+                        // The second argument is a length taken from an index in the substring.
+                        // When it runs past the end, the exception is swallowed and mathequal
+                        // keeps the previous line's value, which line 138 counts again.
+                        mathequal = LinE.Substring(getvar, close);
+                    }
+                    catch (Exception ex)
+                    {
+
+                    }
+                }
+
+                string aLine = LinE.Substring(0, codespace);
+
+                // The names are crossed: BracketClose counts '{', BracketOpen counts '}',
+                // Closebrackets counts '(' and Bracketsclose counts ')'.
+                BracketClose = checked((int)(BracketClose + CharCount(aLine, "{", false)));
+                BracketOpen = checked((int)(BracketOpen + CharCount(aLine, "}", false)));
+                Closebrackets = checked((int)(Closebrackets + CharCount(aLine, "(", false)));
+                Bracketsclose = checked((int)(Bracketsclose + CharCount(aLine, ")", false)));
+                Bracketopen = checked((int)(Bracketopen + CharCount(mathequal, "=", false)));
+                // In this bitwise test, -1 & x is x, so it is nonzero only when the brace totals
+                // are equal so far, '}' is not at index 0 (absent gives -1, which passes), and
+                // there is no #include. Example: "main()" at top level gives IndexOf("}") = -1, so
+                // "main" is recorded.
+                if ((-(BracketClose == BracketOpen ? 1 : 0) & LinE.IndexOf("}") & -(LinE.IndexOf("#include") == -1 ? 1 : 0)) != 0 && LinE.IndexOf("(") != -1)
+                {
+                    // This has room for 451 entries, and the next one throws
+                    // IndexOutOfRangeException.
+                    includes[cout] = LinE.Substring(0, LinE.IndexOf("("));
+                    cout = checked(cout + 1);
+                }
+
+
+                if (LinE.IndexOf("#include") != -1)
+                {
+                    // Adding 8 skips the length of "#include", so the rest of the line, including
+                    // its leading space, is kept.
+                    includes2[cout2] = LinE.Substring(checked(LinE.IndexOf("#include") + 8));
+                    cout2 = checked(cout2 + 1);
+                }
+
+
+                rawlines = checked(rawlines + 1);
+            }
+            string funcs = "";
+            string funcs2 = "";
+            int loopTo = checked(unchecked(includes.Length) - 1);
+            for (int i = 0; i <= loopTo; i = checked(i + 1))
+                funcs = funcs + includes[i] + ",";
+            includes = new string[2];
+            int loopTo1 = checked(unchecked(includes2.Length) - 1);
+            for (int i = 0; i <= loopTo1; i = checked(i + 1))
+                funcs2 = funcs2 + includes2[i] + ",";
+            includes2 = new string[2];
+            // After this reset rawlines is only a leftover value, and it is not printed.
+            rawlines = 1;
+            Console.WriteLine("Started to check syntax....");
+            Console.WriteLine("Includes Count = " + cout2.ToString());
+            // ASCII encoding gives one byte per char, because non-ASCII chars become '?'. So this
+            // is the char count.
+            var bytes = System.Text.Encoding.ASCII.GetBytes(script);
+            Console.WriteLine("File Bytes = " + Conversions.ToString(bytes.Length) + "\r\n");
+            string Error1 = "Too many closed '}'", Error2 = "Too many open '{'", Error4 = "Too many open '('", Error3 = "Too many closed ')'", Error5 = "WARNING: Please add an other '=' after the if.";
+            // The loop prints one line per '}' in total, not per surplus. For example, 3 '{' and 5
+            // '}' print five lines.
+            if (BracketClose < BracketOpen)
+            {
+                int loopTo2 = checked(BracketOpen - 1);
+                for (int i = 0; i <= loopTo2; i = checked(i + 1))
+                    Console.WriteLine("Error>>> " + Error1);
+            }
+
+            if (BracketOpen < BracketClose)
+            {
+                int loopTo3 = checked(BracketClose - 1);
+                for (int i = 0; i <= loopTo3; i = checked(i + 1))
+                    Console.WriteLine("Error>>> " + Error2);
+            }
+
+            if (Closebrackets < Bracketsclose)
+            {
+                int loopTo4 = checked(Bracketsclose - 1);
+                for (int i = 0; i <= loopTo4; i = checked(i + 1))
+                    Console.WriteLine("Error>>> " + Error3);
+            }
+
+            if (Bracketsclose < Closebrackets)
+            {
+                int loopTo5 = checked(Closebrackets - 1);
+                for (int i = 0; i <= loopTo5; i = checked(i + 1))
+                    Console.WriteLine("Error>>> " + Error4);
+            }
+
+            Console.WriteLine("Finished to check the syntax.");
+            Console.WriteLine("=========================================================");
+        }
+
+        [STAThread]
+        public static void Main()
+        {
+            Console.Title = "GSC Error Finder";
+            Console.WriteLine("================================================");
+            Console.WriteLine("========= GSC Error Finder By GarriVo =========");
+            Console.WriteLine("================================================");
+            Console.WriteLine("\r\nEnter the script path:");
+            string path = Console.ReadLine();
+            using (System.IO.StreamReader reader = new System.IO.StreamReader(path))
+            {
+                string filec = reader.ReadToEnd();
+                Console.WriteLine("\r\n=========================================================");
+                Module1.FindError(filec);
+            }
+
+            Console.ReadLine();
+        }
+    }
+}
