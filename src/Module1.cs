@@ -53,9 +53,7 @@ namespace GSC_Error_Checker
             int Bracketopen = 0;
             int Equalmissingpipe = -1;
             int Equalmissingpipe1 = -1;
-            // Splitting on CR alone leaves the LF of a CRLF file at the start of the next line,
-            // and a file with only LF line ends becomes a single line.
-            string[] rawLine = script.Split(new[] { (char)13 });
+            string[] rawLine = script.Split(new[] { (char)13, (char)10 });
             string[] includes = new string[451];
             string[] includes2 = new string[26];
             string mathequal = "";
@@ -105,8 +103,8 @@ namespace GSC_Error_Checker
                 // "main" is recorded.
                 if ((-(BracketClose == BracketOpen ? 1 : 0) & LinE.IndexOf("}") & -(LinE.IndexOf("#include") == -1 ? 1 : 0)) != 0 && LinE.IndexOf("(") != -1)
                 {
-                    // This has room for 451 entries, and the next one throws
-                    // IndexOutOfRangeException.
+                    if (cout == includes.Length)
+                        Array.Resize(ref includes, checked(cout * 2));
                     includes[cout] = LinE.Substring(0, LinE.IndexOf("("));
                     cout = checked(cout + 1);
                 }
@@ -114,6 +112,8 @@ namespace GSC_Error_Checker
 
                 if (LinE.IndexOf("#include") != -1)
                 {
+                    if (cout2 == includes2.Length)
+                        Array.Resize(ref includes2, checked(cout2 * 2));
                     // Adding 8 skips the length of "#include", so the rest of the line, including
                     // its leading space, is kept.
                     includes2[cout2] = LinE.Substring(checked(LinE.IndexOf("#include") + 8));
@@ -142,32 +142,30 @@ namespace GSC_Error_Checker
             var bytes = System.Text.Encoding.ASCII.GetBytes(script);
             Console.WriteLine("File Bytes = " + Conversions.ToString(bytes.Length) + "\r\n");
             string Error1 = "Too many closed '}'", Error2 = "Too many open '{'", Error4 = "Too many open '('", Error3 = "Too many closed ')'", Error5 = "WARNING: Please add an other '=' after the if.";
-            // The loop prints one line per '}' in total, not per surplus. For example, 3 '{' and 5
-            // '}' print five lines.
             if (BracketClose < BracketOpen)
             {
-                int loopTo2 = checked(BracketOpen - 1);
+                int loopTo2 = checked(BracketOpen - BracketClose - 1);
                 for (int i = 0; i <= loopTo2; i = checked(i + 1))
                     Console.WriteLine("Error>>> " + Error1);
             }
 
             if (BracketOpen < BracketClose)
             {
-                int loopTo3 = checked(BracketClose - 1);
+                int loopTo3 = checked(BracketClose - BracketOpen - 1);
                 for (int i = 0; i <= loopTo3; i = checked(i + 1))
                     Console.WriteLine("Error>>> " + Error2);
             }
 
             if (Closebrackets < Bracketsclose)
             {
-                int loopTo4 = checked(Bracketsclose - 1);
+                int loopTo4 = checked(Bracketsclose - Closebrackets - 1);
                 for (int i = 0; i <= loopTo4; i = checked(i + 1))
                     Console.WriteLine("Error>>> " + Error3);
             }
 
             if (Bracketsclose < Closebrackets)
             {
-                int loopTo5 = checked(Closebrackets - 1);
+                int loopTo5 = checked(Closebrackets - Bracketsclose - 1);
                 for (int i = 0; i <= loopTo5; i = checked(i + 1))
                     Console.WriteLine("Error>>> " + Error4);
             }
