@@ -40,9 +40,10 @@ namespace GSC_Error_Checker.Tests
             File.Delete(path);
 
             string report = output.ToString();
-            Assert.Contains("Enter the script path:", Lines(report));
-            Assert.Contains("Includes Count = 1", Lines(report));
-            Assert.Contains("File Bytes = " + script.Length, Lines(report));
+            string[] lines = Lines(report);
+            Assert.Contains("Enter the script path:", lines);
+            Assert.Contains("Includes Count = 1", lines);
+            Assert.Contains("File Bytes = " + script.Length, lines);
             Assert.Equal(new[] { "Error>>> Too many closed '}'" }, ErrorLines(report));
             Assert.Contains("Finished to check the syntax.", report);
         }
