@@ -70,6 +70,7 @@ namespace GSC_Error_Checker
                 // Block comments are still counted.
                 if (LinE.LastIndexOf("//") != -1)
                     codespace = LinE.IndexOf("//");
+                mathequal = "";
                 if (LinE.LastIndexOf("if") != -1)
                 {
                     getvar = LinE.IndexOf("if");
@@ -78,8 +79,8 @@ namespace GSC_Error_Checker
                     try
                     {
                         // The second argument is a length taken from an index in the substring.
-                        // When it runs past the end, the exception is swallowed and mathequal
-                        // keeps the previous line's value, which line 138 counts again.
+                        // When the line has no ')', close is -1, the exception is swallowed and
+                        // mathequal stays empty for this line.
                         mathequal = LinE.Substring(getvar, close);
                     }
                     catch (Exception ex)
@@ -137,9 +138,8 @@ namespace GSC_Error_Checker
             rawlines = 1;
             Console.WriteLine("Started to check syntax....");
             Console.WriteLine("Includes Count = " + cout2.ToString());
-            // ASCII encoding gives one byte per char, because non-ASCII chars become '?'. So this
-            // is the char count.
-            var bytes = System.Text.Encoding.ASCII.GetBytes(script);
+            // Main reads the file as UTF-8, so UTF-8 gives back its byte count.
+            var bytes = System.Text.Encoding.UTF8.GetBytes(script);
             Console.WriteLine("File Bytes = " + Conversions.ToString(bytes.Length) + "\r\n");
             string Error1 = "Too many closed '}'", Error2 = "Too many open '{'", Error4 = "Too many open '('", Error3 = "Too many closed ')'", Error5 = "WARNING: Please add an other '=' after the if.";
             if (BracketClose < BracketOpen)
