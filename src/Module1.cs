@@ -138,7 +138,8 @@ namespace GSC_Error_Checker
             rawlines = 1;
             Console.WriteLine("Started to check syntax....");
             Console.WriteLine("Includes Count = " + cout2.ToString());
-            // Main reads the file as UTF-8, so UTF-8 gives back its byte count.
+            // Main reads the file as UTF-8, so UTF-8 gives back its byte count, less any byte order
+            // mark.
             var bytes = System.Text.Encoding.UTF8.GetBytes(script);
             Console.WriteLine("File Bytes = " + Conversions.ToString(bytes.Length) + "\r\n");
             string Error1 = "Too many closed '}'", Error2 = "Too many open '{'", Error4 = "Too many open '('", Error3 = "Too many closed ')'", Error5 = "WARNING: Please add an other '=' after the if.";
