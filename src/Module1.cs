@@ -46,11 +46,11 @@ namespace GSC_Error_Checker
         public static void FindError(string script)
         {
             int rawlines = 1;
-            int BracketClose = 0;
-            int BracketOpen = 0;
-            int Closebrackets = 0;
-            int Bracketsclose = 0;
-            int Bracketopen = 0;
+            int OpenBraces = 0;
+            int CloseBraces = 0;
+            int OpenParens = 0;
+            int CloseParens = 0;
+            int IfEquals = 0;
             int Equalmissingpipe = -1;
             int Equalmissingpipe1 = -1;
             string[] rawLine = script.Split(new[] { (char)13, (char)10 });
@@ -91,18 +91,16 @@ namespace GSC_Error_Checker
 
                 string aLine = LinE.Substring(0, codespace);
 
-                // The names are crossed: BracketClose counts '{', BracketOpen counts '}',
-                // Closebrackets counts '(' and Bracketsclose counts ')'.
-                BracketClose = checked((int)(BracketClose + CharCount(aLine, "{", false)));
-                BracketOpen = checked((int)(BracketOpen + CharCount(aLine, "}", false)));
-                Closebrackets = checked((int)(Closebrackets + CharCount(aLine, "(", false)));
-                Bracketsclose = checked((int)(Bracketsclose + CharCount(aLine, ")", false)));
-                Bracketopen = checked((int)(Bracketopen + CharCount(mathequal, "=", false)));
+                OpenBraces = checked((int)(OpenBraces + CharCount(aLine, "{", false)));
+                CloseBraces = checked((int)(CloseBraces + CharCount(aLine, "}", false)));
+                OpenParens = checked((int)(OpenParens + CharCount(aLine, "(", false)));
+                CloseParens = checked((int)(CloseParens + CharCount(aLine, ")", false)));
+                IfEquals = checked((int)(IfEquals + CharCount(mathequal, "=", false)));
                 // In this bitwise test, -1 & x is x, so it is nonzero only when the brace totals
                 // are equal so far, '}' is not at index 0 (absent gives -1, which passes), and
                 // there is no #include. Example: "main()" at top level gives IndexOf("}") = -1, so
                 // "main" is recorded.
-                if ((-(BracketClose == BracketOpen ? 1 : 0) & LinE.IndexOf("}") & -(LinE.IndexOf("#include") == -1 ? 1 : 0)) != 0 && LinE.IndexOf("(") != -1)
+                if ((-(OpenBraces == CloseBraces ? 1 : 0) & LinE.IndexOf("}") & -(LinE.IndexOf("#include") == -1 ? 1 : 0)) != 0 && LinE.IndexOf("(") != -1)
                 {
                     if (cout == includes.Length)
                         Array.Resize(ref includes, checked(cout * 2));
@@ -143,30 +141,30 @@ namespace GSC_Error_Checker
             var bytes = System.Text.Encoding.UTF8.GetBytes(script);
             Console.WriteLine("File Bytes = " + Conversions.ToString(bytes.Length) + "\r\n");
             string Error1 = "Too many closed '}'", Error2 = "Too many open '{'", Error4 = "Too many open '('", Error3 = "Too many closed ')'", Error5 = "WARNING: Please add an other '=' after the if.";
-            if (BracketClose < BracketOpen)
+            if (OpenBraces < CloseBraces)
             {
-                int loopTo2 = checked(BracketOpen - BracketClose - 1);
+                int loopTo2 = checked(CloseBraces - OpenBraces - 1);
                 for (int i = 0; i <= loopTo2; i = checked(i + 1))
                     Console.WriteLine("Error>>> " + Error1);
             }
 
-            if (BracketOpen < BracketClose)
+            if (CloseBraces < OpenBraces)
             {
-                int loopTo3 = checked(BracketClose - BracketOpen - 1);
+                int loopTo3 = checked(OpenBraces - CloseBraces - 1);
                 for (int i = 0; i <= loopTo3; i = checked(i + 1))
                     Console.WriteLine("Error>>> " + Error2);
             }
 
-            if (Closebrackets < Bracketsclose)
+            if (OpenParens < CloseParens)
             {
-                int loopTo4 = checked(Bracketsclose - Closebrackets - 1);
+                int loopTo4 = checked(CloseParens - OpenParens - 1);
                 for (int i = 0; i <= loopTo4; i = checked(i + 1))
                     Console.WriteLine("Error>>> " + Error3);
             }
 
-            if (Bracketsclose < Closebrackets)
+            if (CloseParens < OpenParens)
             {
-                int loopTo5 = checked(Closebrackets - Bracketsclose - 1);
+                int loopTo5 = checked(OpenParens - CloseParens - 1);
                 for (int i = 0; i <= loopTo5; i = checked(i + 1))
                     Console.WriteLine("Error>>> " + Error4);
             }
