@@ -53,35 +53,35 @@ namespace GSC_Error_Checker
             int IfEquals = 0;
             int Equalmissingpipe = -1;
             int Equalmissingpipe1 = -1;
-            string[] rawLine = script.Split(new[] { (char)13, (char)10 });
-            string[] includes = new string[451];
-            string[] includes2 = new string[26];
+            string[] lines = script.Split(new[] { (char)13, (char)10 });
+            string[] functions = new string[451];
+            string[] includes = new string[26];
             string mathequal = "";
-            int cout = 0;
-            int cout2 = 0;
+            int functionCount = 0;
+            int includeCount = 0;
 
             foreach (
-                var LinE in rawLine)
+                var line in lines)
             {
-                string aNewLine = LinE;
-                int getvar;
-                int codespace = LinE.Length;
+                string aNewLine = line;
+                int ifIndex;
+                int codeLength = line.Length;
                 // Only "//" comments are cut, at their first occurrence even inside a string.
                 // Block comments are still counted.
-                if (LinE.LastIndexOf("//") != -1)
-                    codespace = LinE.IndexOf("//");
+                if (line.LastIndexOf("//") != -1)
+                    codeLength = line.IndexOf("//");
                 mathequal = "";
-                if (LinE.LastIndexOf("if") != -1)
+                if (line.LastIndexOf("if") != -1)
                 {
-                    getvar = LinE.IndexOf("if");
-                    string getvariable = LinE.Substring(getvar);
-                    int close = getvariable.LastIndexOf(")");
+                    ifIndex = line.IndexOf("if");
+                    string ifText = line.Substring(ifIndex);
+                    int close = ifText.LastIndexOf(")");
                     try
                     {
                         // The second argument is a length taken from an index in the substring.
                         // When the line has no ')', close is -1, the exception is swallowed and
                         // mathequal stays empty for this line.
-                        mathequal = LinE.Substring(getvar, close);
+                        mathequal = line.Substring(ifIndex, close);
                     }
                     catch (Exception ex)
                     {
@@ -89,53 +89,53 @@ namespace GSC_Error_Checker
                     }
                 }
 
-                string aLine = LinE.Substring(0, codespace);
+                string code = line.Substring(0, codeLength);
 
-                OpenBraces = checked((int)(OpenBraces + CharCount(aLine, "{", false)));
-                CloseBraces = checked((int)(CloseBraces + CharCount(aLine, "}", false)));
-                OpenParens = checked((int)(OpenParens + CharCount(aLine, "(", false)));
-                CloseParens = checked((int)(CloseParens + CharCount(aLine, ")", false)));
+                OpenBraces = checked((int)(OpenBraces + CharCount(code, "{", false)));
+                CloseBraces = checked((int)(CloseBraces + CharCount(code, "}", false)));
+                OpenParens = checked((int)(OpenParens + CharCount(code, "(", false)));
+                CloseParens = checked((int)(CloseParens + CharCount(code, ")", false)));
                 IfEquals = checked((int)(IfEquals + CharCount(mathequal, "=", false)));
                 // In this bitwise test, -1 & x is x, so it is nonzero only when the brace totals
                 // are equal so far, '}' is not at index 0 (absent gives -1, which passes), and
                 // there is no #include. Example: "main()" at top level gives IndexOf("}") = -1, so
                 // "main" is recorded.
-                if ((-(OpenBraces == CloseBraces ? 1 : 0) & LinE.IndexOf("}") & -(LinE.IndexOf("#include") == -1 ? 1 : 0)) != 0 && LinE.IndexOf("(") != -1)
+                if ((-(OpenBraces == CloseBraces ? 1 : 0) & line.IndexOf("}") & -(line.IndexOf("#include") == -1 ? 1 : 0)) != 0 && line.IndexOf("(") != -1)
                 {
-                    if (cout == includes.Length)
-                        Array.Resize(ref includes, checked(cout * 2));
-                    includes[cout] = LinE.Substring(0, LinE.IndexOf("("));
-                    cout = checked(cout + 1);
+                    if (functionCount == functions.Length)
+                        Array.Resize(ref functions, checked(functionCount * 2));
+                    functions[functionCount] = line.Substring(0, line.IndexOf("("));
+                    functionCount = checked(functionCount + 1);
                 }
 
 
-                if (LinE.IndexOf("#include") != -1)
+                if (line.IndexOf("#include") != -1)
                 {
-                    if (cout2 == includes2.Length)
-                        Array.Resize(ref includes2, checked(cout2 * 2));
+                    if (includeCount == includes.Length)
+                        Array.Resize(ref includes, checked(includeCount * 2));
                     // Adding 8 skips the length of "#include", so the rest of the line, including
                     // its leading space, is kept.
-                    includes2[cout2] = LinE.Substring(checked(LinE.IndexOf("#include") + 8));
-                    cout2 = checked(cout2 + 1);
+                    includes[includeCount] = line.Substring(checked(line.IndexOf("#include") + 8));
+                    includeCount = checked(includeCount + 1);
                 }
 
 
                 rawlines = checked(rawlines + 1);
             }
-            string funcs = "";
-            string funcs2 = "";
-            int loopTo = checked(unchecked(includes.Length) - 1);
+            string functionList = "";
+            string includeList = "";
+            int loopTo = checked(unchecked(functions.Length) - 1);
             for (int i = 0; i <= loopTo; i = checked(i + 1))
-                funcs = funcs + includes[i] + ",";
-            includes = new string[2];
-            int loopTo1 = checked(unchecked(includes2.Length) - 1);
+                functionList = functionList + functions[i] + ",";
+            functions = new string[2];
+            int loopTo1 = checked(unchecked(includes.Length) - 1);
             for (int i = 0; i <= loopTo1; i = checked(i + 1))
-                funcs2 = funcs2 + includes2[i] + ",";
-            includes2 = new string[2];
+                includeList = includeList + includes[i] + ",";
+            includes = new string[2];
             // After this reset rawlines is only a leftover value, and it is not printed.
             rawlines = 1;
             Console.WriteLine("Started to check syntax....");
-            Console.WriteLine("Includes Count = " + cout2.ToString());
+            Console.WriteLine("Includes Count = " + includeCount.ToString());
             // Main reads the file as UTF-8, so UTF-8 gives back its byte count, less any byte order
             // mark.
             var bytes = System.Text.Encoding.UTF8.GetBytes(script);
@@ -184,9 +184,9 @@ namespace GSC_Error_Checker
             string path = Console.ReadLine();
             using (System.IO.StreamReader reader = new System.IO.StreamReader(path))
             {
-                string filec = reader.ReadToEnd();
+                string fileText = reader.ReadToEnd();
                 Console.WriteLine("\r\n=========================================================");
-                Module1.FindError(filec);
+                Module1.FindError(fileText);
             }
 
             Console.ReadLine();
