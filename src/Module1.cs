@@ -11,7 +11,7 @@ namespace GSC_Error_Checker
         public static int inc = 0;
         public static long CharCount(string OrigString, string Chars, bool CaseSensitive = false)
         {
-            object CaseSensitive2;
+            object compareMethod;
             long CharCount = default, Found = default;
             // An empty input string returns 0 without searching.
             if (Operators.CompareString(OrigString, "", false) == 0)
@@ -26,13 +26,12 @@ namespace GSC_Error_Checker
                 long EndPos = checked(Strings.Len(OrigString) - Strings.Len(Chars) + 1);
                 // Binary compares case-sensitively and Text does not. This makes no difference for
                 // bracket characters.
-                CaseSensitive2 = Interaction.IIf(CaseSensitive, CompareMethod.Binary, CompareMethod.Text);
+                compareMethod = Interaction.IIf(CaseSensitive, CompareMethod.Binary, CompareMethod.Text);
                 long loopTo = EndPos;
                 for (I = 1L; I <= loopTo; I = checked(I + 1L))
                 {
                     StrSearch = Strings.Mid(OrigString, checked((int)I), Strings.Len(Chars));
-                    var obj1 = Strings.StrComp(StrSearch, Chars, (Microsoft.VisualBasic.CompareMethod)Conversions.ToByte(CaseSensitive2));
-                    if (obj1 == 0)
+                    if (Strings.StrComp(StrSearch, Chars, (CompareMethod)Conversions.ToByte(compareMethod)) == 0)
                     {
                         Found = checked(Found + 1L);
                     }
